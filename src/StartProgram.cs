@@ -12,6 +12,7 @@ public class StartProgram : MonoBehaviour {
 	bool isHelp = false;
 	int helpnum;
 	GameObject help;
+	GameObject nendAd;
 	// Use this for initialization
 	void Start () {
 		async = Application.LoadLevelAsync("Main");
@@ -89,7 +90,11 @@ public class StartProgram : MonoBehaviour {
 	/// Hides the ad and locks the title buttons so taps only page through the guide.
 	/// </summary>
 	public void HelpStart(){
-		GameObject.Find("NendAd").gameObject.SetActive(false);
+		// Find does not see the ad once it is hidden, so it is kept for the next time the guide opens.
+		if(nendAd == null){
+			nendAd = GameObject.Find("NendAd");
+		}
+		nendAd.SetActive(false);
 		isHelp = true;
 		helpnum = 1;
 		GameObject.Find("GameStart").gameObject.GetComponent<Button>().interactable=false;
