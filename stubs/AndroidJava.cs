@@ -7,7 +7,7 @@ namespace UnityEngine {
 	public class AndroidJavaObject {
 		string className;
 
-		public AndroidJavaObject(string className, params object[] args) {
+		public AndroidJavaObject(string className) {
 			this.className = className;
 		}
 

@@ -41,7 +41,7 @@ namespace UnityEngine {
 			foreach (var pair in map) {
 				if (pair.Key is Component && !(pair.Key is Transform)) {
 					foreach (FieldInfo field in pair.Key.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-						if (!field.IsNotSerialized && !field.IsInitOnly) field.SetValue(pair.Value, MapValue(field.GetValue(pair.Key), map));
+						if (!field.IsDefined(typeof(NonSerializedAttribute)) && !field.IsInitOnly) field.SetValue(pair.Value, MapValue(field.GetValue(pair.Key), map));
 					}
 				}
 			}

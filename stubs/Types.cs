@@ -166,14 +166,13 @@ namespace UnityEngine {
 
 	public enum ForceMode2D { Force }
 
-	/// <summary>Forces add up in velocity (over one 0.02 s physics step); nothing moves.</summary>
+	/// <summary>Forces add up in velocity (over one 0.02 s physics step); nothing moves or turns.</summary>
 	public class Rigidbody2D : Component {
 		public float gravityScale = 1;
 		public Vector2 velocity { get; private set; }
-		public float angularVelocity { get; private set; }
 		public void AddForce(Vector2 force) { velocity += force * 0.02f; }
-		public void AddTorque(float torque) { angularVelocity += torque * 0.02f; }
-		public void AddTorque(float torque, ForceMode2D mode) { AddTorque(torque); }
+		public void AddTorque(float torque) { }
+		public void AddTorque(float torque, ForceMode2D mode) { }
 	}
 
 	public class Collider2D : Behaviour {

@@ -26,9 +26,9 @@ static class Game {
 		return Capture(Host.Start);
 	}
 
-	/// <summary>The play scene, reached through GameStart; its enemy appears 2 s later.</summary>
+	/// <summary>The play scene, reached through GameStart, with the shot gauge full; its enemy appears 1.5 s later.</summary>
 	public static string Play(Action<DataControl.Gamedata> setup = null, SystemLanguage language = SystemLanguage.English, RuntimePlatform platform = RuntimePlatform.LinuxPlayer) {
-		return Start(setup, language, platform) + Run("click GameStart", "wait 2.1");
+		return Start(setup, language, platform) + Run("click GameStart", "wait 2.5");
 	}
 
 	/// <summary>Starts the program again on the same save.</summary>
