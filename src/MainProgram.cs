@@ -72,7 +72,7 @@ public class MainProgram : MonoBehaviour {
 	int countedtime = 0;
 
 	void Start() {
-		countedtime = 0;
+		countedtime = (int)Time.realtimeSinceStartup;
 		isTime = false;
 
 		// Get the audio component

@@ -211,13 +211,15 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void PlayTimeGrowsExceptWhilePaused() {
+	public void PlayTimeGrowsOnlyWhilePlaying() {
 		Game.Play();
-		long start = Game.Data.time;
+		Assert.InRange(Game.Data.time, 0, 1);
 		Game.Run("wait 3");
-		Assert.Equal(start + 3, Game.Data.time);
+		Assert.InRange(Game.Data.time, 3, 4);
 		Game.Run("pause", "wait 10", "resume", "wait 1");
-		Assert.InRange(Game.Data.time, start + 3, start + 4);
+		Assert.InRange(Game.Data.time, 4, 5);
+		Game.Run("click Title", "wait 12", "click GameStart", "wait 2.5");
+		Assert.InRange(Game.Data.time, 6, 8);
 	}
 
 	[Theory]
