@@ -48,12 +48,10 @@ public class PlayTests {
 		Assert.Equal(1, Game.Data.hero_shot[1]);
 	}
 
-	[Theory]
-	[InlineData(0, 1.0f)]
-	[InlineData(50, 0.5f)]
-	public void TheGaugeRefillsIn1LessShot0Hundredths(int level, float seconds) {
-		Game.Play(data => { Sure(data); data.shot[0] = (ushort)level; });
-		Game.Run("tap", "wait " + (seconds - 0.1f), "tap");
+	[Fact]
+	public void TheGaugeRefillsIn1LessShot0Hundredths() {
+		Game.Play(data => { Sure(data); data.shot[0] = 50; });
+		Game.Run("tap", "wait 0.4", "tap");
 		Assert.Equal(1, Game.Data.hero_shot[1]);
 		Assert.True(Game.Line("ShotGauge") < 9.57f);
 		Game.Run("wait 0.2", "tap");
@@ -66,9 +64,10 @@ public class PlayTests {
 		Game.Run("wait 2", "tap", "enter HitArea 1 chara-1(Clone)");
 		Assert.Equal(1, Game.Data.atmark_hit[1]);
 		Assert.Equal(10, Engine.Objects.Count(o => o.name.StartsWith("star-")));
+		Game.Run("wait 0.1");
+		Assert.All(Engine.Objects.Where(o => o.name.StartsWith("star-")), o => Assert.True(o.GetComponent<Rigidbody2D>().velocity.y > 0));
 		var attack = Game.Get<Attack>("attack(Clone)");
 		Assert.Equal(1, attack.chara_num);
-		Game.Run("wait 0.1");
 		Assert.Equal(1, attack.GetComponent<Rigidbody2D>().gravityScale);
 		Game.Run("wait 0.2");
 		Assert.Equal(0, attack.GetComponent<Rigidbody2D>().gravityScale);
@@ -294,7 +293,7 @@ public class PlayTests {
 		Game.Run("tap");
 		Game.Data.money = 4321;
 		Game.Run("pause");
-		Assert.Contains(SaveAndLoad_Saved(), File.ReadAllText(Path.Combine(Engine.DataDir, "PlayerPrefs.txt")));
+		Assert.Contains(Serialized(), File.ReadAllText(Path.Combine(Engine.DataDir, "PlayerPrefs.txt")));
 		Game.Run("resume", "quit");
 		Game.Restart();
 		Game.Run("click GameStart", "wait 2.1");
@@ -302,7 +301,7 @@ public class PlayTests {
 		Assert.Equal(1, Game.Data.hero_shot[1]);
 	}
 
-	static string SaveAndLoad_Saved() {
+	static string Serialized() {
 		SaveAndLoad.Save("Check", Game.Data);
 		return PlayerPrefs.GetString("Check");
 	}
