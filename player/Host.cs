@@ -76,10 +76,11 @@ public static class Host {
 			});
 			break;
 		case "show":
+			GameObject shown = Find(rest);
 			if (rest.Length == 0) {
 				foreach (GameObject go in Engine.Objects.Where(o => o.transform.parent == null).ToList()) Show(go, 0);
-			} else if (Find(rest)) {
-				Show(Find(rest), 0);
+			} else if (shown) {
+				Show(shown, 0);
 			} else {
 				Console.WriteLine("no object " + rest);
 			}
