@@ -86,9 +86,10 @@ public class FadeInOut : MonoBehaviour {
 		//フェードアウトにするとき（主にアイテム取得、プレイヤー死亡時に必要）
 		if (isFadeOut == true && isColliderOut == false){
 
-			// isColliderOut makes this setup run once. The timer is reset so the fade-out takes
-			// the full fadeTime even if it starts mid fade-in.
+			// isColliderOut makes this setup run once. A fade-in still running stops, and the timer
+			// is reset so the fade-out takes the full fadeTime.
 			isColliderOut = true;
+			isFadeIn = false;
 
 			//フェードアウトをするときに、もとに戻るとフェードインするときの時間と同じになるのでフェードアウト用の時間に再設定
 			currentRemainTime = fadeTime;

@@ -135,6 +135,10 @@ public class MainProgram : MonoBehaviour {
 			
 			}
 		}
+		// The away time is now settled, so a resume right after the start does not count it again.
+		if( dc.data.last_time < DateTime.Now.Ticks/10000000 ) {
+			dc.data.last_time = DateTime.Now.Ticks/10000000;
+		}
 		
 		// クロスプロモーションのログイン設定
 		AndroidJavaClass androidPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -238,11 +238,13 @@ public class PlayTests {
 
 	[Fact]
 	public void AResumeOnAndroidPaysTheAwayReward() {
-		Game.Play(data => { data.sleepplay[0] = 1; data.sleepplay[2] = 1; }, platform: RuntimePlatform.Android);
+		Game.Play(data => { data.sleepplay[0] = 1; data.sleepplay[2] = 1; data.last_time = Game.Now - 120; }, platform: RuntimePlatform.Android);
+		Assert.DoesNotContain("Dialog", Game.Run("yes", "resume"));
+		Assert.Equal(10020, Game.Data.money);
 		Game.Run("pause");
 		Game.Data.last_time -= 300;
 		Assert.Contains("Dialog: You get money:50 in 5minits. [OK]", Game.Run("resume"));
-		Assert.Equal(10050, Game.Data.money);
+		Assert.Equal(10070, Game.Data.money);
 	}
 
 	[Fact]
