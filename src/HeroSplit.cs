@@ -22,7 +22,7 @@ public class HeroSplit : MonoBehaviour {
 					GameObject go = (GameObject)Instantiate(gameObject, transform.position, transform.rotation);
 					int range = Random.Range(-150,151);
 					go.GetComponent<Rigidbody2D>().AddForce(Vector2.right * range);
-					go.GetComponent<Rigidbody2D>().AddForce(Vector2.up * (float)Random.Range (100, 300));
+					go.GetComponent<Rigidbody2D>().AddForce(Vector2.up * Random.Range (100, 300));
 					// Copies have splitting switched off; otherwise each would split again and
 					// multiply without end.
 					go.GetComponent<HeroSplit>().isSplit = false;
