@@ -35,10 +35,10 @@ public class ButtonPush : MonoBehaviour {
 	}
 
 	public void GoTitle(){
-		// Ticks are 100 ns units, so dividing by 10,000,000 gives whole seconds. last_time only
-		// ever moves forward here, so a clock set back does not lower it.
-		if (dc.data.last_time < System.DateTime.Now.Ticks/10000000) {
-			dc.data.last_time = System.DateTime.Now.Ticks/10000000;
+		// last_time is kept in whole seconds and only ever moves forward here, so a clock set back
+		// does not lower it.
+		if (dc.data.last_time < System.DateTime.Now.Ticks/System.TimeSpan.TicksPerSecond) {
+			dc.data.last_time = System.DateTime.Now.Ticks/System.TimeSpan.TicksPerSecond;
 		}
 		// Saved before the fade starts, because the scene change in the callback would otherwise
 		// drop unsaved data.

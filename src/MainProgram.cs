@@ -92,8 +92,8 @@ public class MainProgram : MonoBehaviour {
 		dc = GameObject.Find ("DataManager").GetComponent<DataControl>();
 
 		// 眠ったままの時間の補正
-		if( dc.data.last_time < DateTime.Now.Ticks/10000000 ) {
-			dc.data.special_next_time -= DateTime.Now.Ticks/10000000 - dc.data.last_time;
+		if( dc.data.last_time < DateTime.Now.Ticks/TimeSpan.TicksPerSecond ) {
+			dc.data.special_next_time -= DateTime.Now.Ticks/TimeSpan.TicksPerSecond - dc.data.last_time;
 		}
 		
 		change_money (dc.data.money);
@@ -113,7 +113,7 @@ public class MainProgram : MonoBehaviour {
 			// Offline reward. count is the seconds away, capped at (60 + sleepplay[1]*4) minutes.
 			// With sleepplay[1] = 5 and sleepplay[2] = 3, a 2-hour absence is capped at 80 min and
 			// pays 80*10*3 = 2400.
-			int count = (int)(DateTime.Now.Ticks/10000000 - dc.data.last_time);
+			int count = (int)(DateTime.Now.Ticks/TimeSpan.TicksPerSecond - dc.data.last_time);
 			if( count > (60+dc.data.sleepplay[1]*4)*60 )
 				count = (60+dc.data.sleepplay[1]*4)*60;
 			// Absences of 60 seconds or less pay nothing. Payment is per whole minute, because of
@@ -136,8 +136,8 @@ public class MainProgram : MonoBehaviour {
 			}
 		}
 		// The away time is now settled, so a resume right after the start does not count it again.
-		if( dc.data.last_time < DateTime.Now.Ticks/10000000 ) {
-			dc.data.last_time = DateTime.Now.Ticks/10000000;
+		if( dc.data.last_time < DateTime.Now.Ticks/TimeSpan.TicksPerSecond ) {
+			dc.data.last_time = DateTime.Now.Ticks/TimeSpan.TicksPerSecond;
 		}
 		
 		// クロスプロモーションのログイン設定
@@ -522,15 +522,15 @@ public class MainProgram : MonoBehaviour {
 	void OnApplicationQuit() {
 		// last_time only moves forward. A clock set backwards can therefore never create negative
 		// away time, and it cannot count the same away period twice.
-		if( dc.data.last_time < DateTime.Now.Ticks/10000000 ) {
-			dc.data.last_time = DateTime.Now.Ticks/10000000;
+		if( dc.data.last_time < DateTime.Now.Ticks/TimeSpan.TicksPerSecond ) {
+			dc.data.last_time = DateTime.Now.Ticks/TimeSpan.TicksPerSecond;
 		}
 		dc.save(true);
 	}
 
 	void OnDestroy() {
-		if( dc.data.last_time < DateTime.Now.Ticks/10000000 ) {
-			dc.data.last_time = DateTime.Now.Ticks/10000000;
+		if( dc.data.last_time < DateTime.Now.Ticks/TimeSpan.TicksPerSecond ) {
+			dc.data.last_time = DateTime.Now.Ticks/TimeSpan.TicksPerSecond;
 		}
 		dc.save(true);
 	}
@@ -539,18 +539,18 @@ public class MainProgram : MonoBehaviour {
 	void OnApplicationPause (bool pauseStatus) {
 		if (pauseStatus) {
 			//pauseがtrueの時は、バックグランドや、ホームボタンが押されて、一時停止中
-			if( dc.data.last_time < DateTime.Now.Ticks/10000000 ) {
-				dc.data.last_time = DateTime.Now.Ticks/10000000;
+			if( dc.data.last_time < DateTime.Now.Ticks/TimeSpan.TicksPerSecond ) {
+				dc.data.last_time = DateTime.Now.Ticks/TimeSpan.TicksPerSecond;
 			}
 			isTime = true;
 		} else {
 			//pauseがfalseの時は、タスクから復帰してる時
 			if( Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
-				if( dc.data.last_time < DateTime.Now.Ticks/10000000 ) {
-					dc.data.special_next_time -= DateTime.Now.Ticks/10000000 - dc.data.last_time;
+				if( dc.data.last_time < DateTime.Now.Ticks/TimeSpan.TicksPerSecond ) {
+					dc.data.special_next_time -= DateTime.Now.Ticks/TimeSpan.TicksPerSecond - dc.data.last_time;
 					// 放置清算の報酬獲得
 					if ( dc.data.sleepplay[0] == 1 ) {
-						int count = (int)(DateTime.Now.Ticks/10000000 - dc.data.last_time);
+						int count = (int)(DateTime.Now.Ticks/TimeSpan.TicksPerSecond - dc.data.last_time);
 						if( count > (60+dc.data.sleepplay[1]*4)*60 )
 							count = (60+dc.data.sleepplay[1]*4)*60;
 						if( count > 60 ) {

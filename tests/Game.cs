@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 /// <summary>Starts the game as the host does, in a fresh data folder, and types the host's commands at it.</summary>
 static class Game {
-	public static long Now { get { return DateTime.Now.Ticks / 10000000; } }
+	public static long Now { get { return DateTime.Now.Ticks / TimeSpan.TicksPerSecond; } }
 
 	/// <summary>The title scene, on a new save or on the save that setup fills in.</summary>
 	public static string Start(Action<DataControl.Gamedata> setup = null, SystemLanguage language = SystemLanguage.English, RuntimePlatform platform = RuntimePlatform.LinuxPlayer) {
