@@ -70,14 +70,14 @@ public class FadeInOut : MonoBehaviour {
 			}
 
 			//０から１の間に現在の値を入れ、オブジェクトのアルファにフェードイン量（０～１）をかける
-			float fadeOut = 1.0f - (currentRemainTime / fadeTime);
+			float alpha = 1.0f - (currentRemainTime / fadeTime);
 			Color col = spRenderer.color;
-			col.a = fadeOut;
+			col.a = alpha;
 			spRenderer.color = col;
 
 			foreach (var sp in spRendererChildren){
 				col = sp.color;
-				col.a = fadeOut;
+				col.a = alpha;
 				sp.color = col;                  //透過度を変更させるだけの処理
 			}
 			
@@ -108,14 +108,14 @@ public class FadeInOut : MonoBehaviour {
 				// At the end of a fade-out the object is destroyed, not just hidden.
 				Destroy (gameObject);
 			} else {
-				float fadeOut = currentRemainTime / fadeTime;        //上とやることは同じ　逆になってるだけ
+				float alpha = currentRemainTime / fadeTime;        //上とやることは同じ　逆になってるだけ
 				Color col = spRenderer.color;
-				col.a = fadeOut;
+				col.a = alpha;
 				spRenderer.color = col;
 
 				foreach (var sp in spRendererChildren){
 					col = sp.color;
-					col.a = fadeOut;
+					col.a = alpha;
 					sp.color = col;                                   
 				}
 			}

@@ -3,7 +3,7 @@ using UnityEngine;
 public class LifeHitArea : MonoBehaviour {
 	public UnityEngine.GameObject hit;//攻撃時のエフェクト
 	private UnityEngine.GameObject gamemanager;
-	private MainProgram damagesclipt;
+	private MainProgram damagescript;
 	public UnityEngine.AudioClip audioClip1; //音源
 	private UnityEngine.AudioSource audioSource1;
 
@@ -25,9 +25,9 @@ public class LifeHitArea : MonoBehaviour {
 		Instantiate(hit,c.transform.position,c.transform.rotation);//エフェクトを生成
 
 		if (isDamage) {
-			damagesclipt = gamemanager.GetComponent<MainProgram> ();
+			damagescript = gamemanager.GetComponent<MainProgram> ();
 			// When isDamage is on, the entering object must carry an Attack component.
-			damagesclipt.change_life (c.GetComponent<Attack> ().chara_num); //ライフを減らす
+			damagescript.change_life (c.GetComponent<Attack> ().chara_num); //ライフを減らす
 		}
 
 		// The entering object is removed whether or not it dealt damage.

@@ -177,10 +177,10 @@ public class MainProgram : MonoBehaviour {
 		if( nowsoundtime >= soundtime) {
 			nowsoundtime = 0;
 			soundtime = UnityEngine.Random.Range (60, 180);
-			int tmp = nowsound;
+			int lastsound = nowsound;
 			// This loop re-rolls until the track differs, so the same music never plays twice in a
 			// row. Range(1, 6) yields tracks 1 to 5.
-			while( nowsound == tmp ) {
+			while( nowsound == lastsound ) {
 				nowsound = UnityEngine.Random.Range (1, 6);
 			}
 			BgmManager.Instance.Play ("music" + nowsound);

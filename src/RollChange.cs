@@ -21,14 +21,14 @@ public class RollChange : MonoBehaviour {
 			if (GetComponent<RollModifier> ().isLeft) {
 				GetComponent<RollModifier> ().isLeft = false;
 				// This array includes the root's own RollModifier as well as the children's.
-				RollModifier[] move=GetComponentsInChildren<RollModifier>();
-				foreach(RollModifier m in move){
+				RollModifier[] rolls=GetComponentsInChildren<RollModifier>();
+				foreach(RollModifier m in rolls){
 					m.isLeft=false;
 				}
 			} else {
 				GetComponent<RollModifier> ().isLeft = true;
-				RollModifier[] move=GetComponentsInChildren<RollModifier>();
-				foreach(RollModifier m in move){
+				RollModifier[] rolls=GetComponentsInChildren<RollModifier>();
+				foreach(RollModifier m in rolls){
 					m.isLeft=true;
 				}
 			}

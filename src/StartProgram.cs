@@ -24,8 +24,8 @@ public class StartProgram : MonoBehaviour {
 		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		
 		//ADJ(GameFeat)をActivityから初期化
-		AndroidJavaObject nf = new AndroidJavaClass("jp.basicinc.gamefeat.android.unity.GameFeatUnityPlugin");
-		nf.CallStatic("activateGF", new object[] {currentActivity, false, true, true});
+		AndroidJavaObject unityPlugin = new AndroidJavaClass("jp.basicinc.gamefeat.android.unity.GameFeatUnityPlugin");
+		unityPlugin.CallStatic("activateGF", new object[] {currentActivity, false, true, true});
 		
 		// Only Japanese system language shows the Japanese logo; every other language gets the
 		// English one.
@@ -68,14 +68,14 @@ public class StartProgram : MonoBehaviour {
 
 		if(Application.platform == RuntimePlatform.Android){
 			if (Input.GetKeyDown(KeyCode.Escape)) {
-				string messeage = string.Empty;
+				string message = string.Empty;
 				if(Application.systemLanguage == SystemLanguage.Japanese){
-					messeage = "終了しますか？";
+					message = "終了しますか？";
 				}else{
-					messeage = "Quit Game?";
+					message = "Quit Game?";
 				}				
 				DialogManager.Instance.SetLabel("Yes","No","Close");
-				DialogManager.Instance.ShowSelectDialog(messeage,(result)=>{
+				DialogManager.Instance.ShowSelectDialog(message,(result)=>{
 					if(result){
 						Application.Quit();
 					}
