@@ -1,11 +1,11 @@
 using UnityEngine;
 
 public class LifeHitArea : MonoBehaviour {
-	public UnityEngine.GameObject hit;//攻撃時のエフェクト
-	private UnityEngine.GameObject gamemanager;
+	public GameObject hit;//攻撃時のエフェクト
+	private GameObject gamemanager;
 	private MainProgram damagescript;
-	public UnityEngine.AudioClip audioClip1; //音源
-	private UnityEngine.AudioSource audioSource1;
+	public AudioClip audioClip1; //音源
+	private AudioSource audioSource1;
 
 	public bool isDamage=true;//敵（青線）にあたるかどうか
 

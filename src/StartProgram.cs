@@ -25,7 +25,7 @@ public class StartProgram : MonoBehaviour {
 		
 		//ADJ(GameFeat)をActivityから初期化
 		AndroidJavaObject unityPlugin = new AndroidJavaClass("jp.basicinc.gamefeat.android.unity.GameFeatUnityPlugin");
-		unityPlugin.CallStatic("activateGF", new object[] {currentActivity, false, true, true});
+		unityPlugin.CallStatic("activateGF", currentActivity, false, true, true);
 		
 		// Only Japanese system language shows the Japanese logo; every other language gets the
 		// English one.

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class deleteEffect : MonoBehaviour {
 
-	public UnityEngine.GameObject deleffect;
+	public GameObject deleffect;
 	public bool isDelete=true;
 
 	/// <summary>
